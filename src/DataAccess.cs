@@ -6,7 +6,7 @@ using System.Data;
 
 namespace DataAccess
 {
-    class DataAccess
+    public class DataAccess
     {
         #region 字段和属性
         String m_FileName;
