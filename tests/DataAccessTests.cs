@@ -1,12 +1,18 @@
+using System;
 using System.Data;
 using System.IO;
 using Xunit;
 
 namespace DataAccess.Tests
 {
-    public class DataAccessTests
+    public class DataAccessTests : IDisposable
     {
         string path = Path.GetTempFileName();
+
+        public void Dispose()
+        {
+            File.Delete(path);
+        }
 
         DataAccess OpenJoints()
         {
