@@ -16,7 +16,7 @@ namespace Example
             {
                 Console.WriteLine(row["name"] + " " + row["angle"]);
             }
-            Console.WriteLine("zip busy: " + db.ExecuteZip());
+            Console.WriteLine("zip: " + db.ExecuteZip());
         }
     }
 }

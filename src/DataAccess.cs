@@ -45,6 +45,7 @@ namespace DataAccess
             catch (Exception)
             {
                 busy = false;
+                throw;
             }
             return myDataTable;
         }
@@ -119,19 +120,21 @@ namespace DataAccess
         /// <returns></returns>
         public bool ExecuteZip()
         {
+            bool ret = false;
             try
             {
                 busy = true;
                 string srcnickName = "VACUUM";
                 command.CommandText = srcnickName;
                 command.ExecuteNonQuery();
+                ret = true;
                 busy = false;
             }
             catch (Exception exa)
             {
                 busy = false;
             }
-            return busy;
+            return ret;
         }
     }
 }

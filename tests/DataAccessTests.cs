@@ -62,7 +62,7 @@ namespace DataAccess.Tests
             db.InsertTable("insert into joint values ('blob', randomblob(500000))");
             db.DeleteTable("joint", "name='blob");
             long before = new FileInfo(path).Length;
-            Assert.False(db.ExecuteZip());
+            Assert.True(db.ExecuteZip());
             Assert.True(new FileInfo(path).Length < before);
         }
 
@@ -76,7 +76,7 @@ namespace DataAccess.Tests
             Assert.False(db.busy);
             Assert.False(db.DeleteTable("missing", "name='elbow"));
             Assert.False(db.busy);
-            Assert.Equal(0, db.ReadTable("joint", "select nothing from joint").Rows.Count);
+            Assert.Throws<System.Data.SQLite.SQLiteException>(() => db.ReadTable("joint", "select nothing from joint"));
             Assert.False(db.busy);
         }
     }
