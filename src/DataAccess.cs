@@ -80,8 +80,7 @@ namespace DataAccess
             try
             {
                 busy = true;
-                string srcnickName = srcTable;
-                command.CommandText = srcnickName;
+                command.CommandText = srcTable;
                 command.ExecuteNonQuery();
                 ret = true;
                 busy = false;
@@ -102,8 +101,7 @@ namespace DataAccess
             try
             {
                 busy = true;
-                string strnickName = "delete from " + table + " where " + srcTable + "'";
-                command.CommandText = strnickName;
+                command.CommandText = "delete from " + table + " where " + srcTable + "'";
                 command.ExecuteNonQuery();
                 ret = true;
                 busy = false;
@@ -124,8 +122,7 @@ namespace DataAccess
             try
             {
                 busy = true;
-                string srcnickName = "VACUUM";
-                command.CommandText = srcnickName;
+                command.CommandText = "VACUUM";
                 command.ExecuteNonQuery();
                 ret = true;
                 busy = false;
