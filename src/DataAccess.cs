@@ -52,14 +52,14 @@ namespace DataAccess
         /// <summary>
         /// UPDATE 表名，更新数据
         /// </summary>
-        /// <param name="tableName">表名+更新条件</param>
-        public bool UpdateTable(string tableName)
+        /// <param name="sql">表名+更新条件</param>
+        public bool UpdateTable(string sql)
         {
             bool ret = false;
             try
             {
                 busy = true;
-                command.CommandText = tableName;
+                command.CommandText = sql;
                 command.ExecuteNonQuery();
                 ret = true;
                 busy = false;
@@ -73,14 +73,14 @@ namespace DataAccess
         /// <summary>
         /// INSERT INTO 表名，插入数据表
         /// </summary>
-        /// <param name="srcTable">表名+插入内容</param>
-        public bool InsertTable(string srcTable)
+        /// <param name="sql">表名+插入内容</param>
+        public bool InsertTable(string sql)
         {
             bool ret = false;
             try
             {
                 busy = true;
-                command.CommandText = srcTable;
+                command.CommandText = sql;
                 command.ExecuteNonQuery();
                 ret = true;
                 busy = false;
